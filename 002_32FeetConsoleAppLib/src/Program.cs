@@ -5,8 +5,7 @@ using System.Collections.Generic;
 namespace _32FeetConsoleAppLib {
     class Program {
         static void Main(string[] args) {
-            // Any exception from the Bluetooth stack or a device entry ends the scan with no
-            // output and no error, so the host sees the same result as finding no sensors.
+            // Any exception from the Bluetooth stack or a device entry ends the scan with "Fail".
             try {
                 BluetoothClient client = new BluetoothClient();
 
@@ -29,6 +28,7 @@ namespace _32FeetConsoleAppLib {
                 }
             }
             catch (Exception) {
+                Console.WriteLine("Fail");
             }
         }
     }
