@@ -22,7 +22,7 @@ namespace _32FeetConsoleAppLib {
                     if (device_info.DeviceName.Contains(expected_device_name)) {
                         shimmer_devices_list.Add(device_info);
                         // Each line is address;name;paired, so the host can split on semicolons.
-                        System.Console.WriteLine(device_info.DeviceAddress + ";" +
+                        Console.WriteLine(device_info.DeviceAddress + ";" +
                             device_info.DeviceName + ";" + device_info.Authenticated);
                     }
                 }
